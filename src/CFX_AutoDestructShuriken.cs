@@ -1,0 +1,30 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+[RequireComponent(typeof(ParticleSystem))]
+public class CFX_AutoDestructShuriken : MonoBehaviour
+{
+	public bool OnlyDeactivate;
+	
+	void OnEnable()
+	{
+		StartCoroutine("CheckIfAlive");
+	}
+	
+	IEnumerator CheckIfAlive ()
+	{
+		while(true) {
+			// Polls every half second rather than every frame; IsAlive(true) also counts child
+			// particle systems.
+			yield return new WaitForSeconds(0.5f);
+			if(!GetComponent<ParticleSystem>().IsAlive(true)) {
+				if(OnlyDeactivate)
+					gameObject.SetActive(false);
+				else
+					GameObject.Destroy(gameObject);
+				break;
+			}
+		}
+	}
+}

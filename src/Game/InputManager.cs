@@ -1,0 +1,9 @@
+namespace Game
+{
+	/// <summary>
+	/// No members of its own; the base class gets this type as its type argument.
+	/// </summary>
+	public class InputManager : Base.BaseInputManager<InputManager>
+	{
+	}
+}
