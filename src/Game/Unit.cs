@@ -176,7 +176,7 @@ namespace Game
 							if(IsUnitAhead(1.3f))
 							{
 								spriteRenderer.flipX = !goRight;
-								ChangePosX((goRight ? 1 : -1) * BuffedDeltaTime() * moveSpeed);
+								ChangePosX((goRight ? 1 : -1) * BuffedDeltaTime() * moveSpeed, true);
 							}
 							else if(IsUnitAhead(0.2f))
 							{
@@ -186,7 +186,7 @@ namespace Game
 							else
 							{
 								spriteRenderer.flipX = goRight;
-								ChangePosX((goRight ? -1 : 1) * BuffedDeltaTime() * moveSpeed);
+								ChangePosX((goRight ? -1 : 1) * BuffedDeltaTime() * moveSpeed, true);
 							}
 							MoveToGround();
 						}
@@ -237,7 +237,7 @@ namespace Game
 						{
 							animator.SetInteger("AnimState", 1);
 							// With no target in reach, the unit walks toward the enemy side.
-							ChangePosX((goRight ? 1 : -1) * BuffedDeltaTime() * moveSpeed);
+							ChangePosX((goRight ? 1 : -1) * BuffedDeltaTime() * moveSpeed, true);
 							MoveToGround();
 						}
 					}
