@@ -6,8 +6,17 @@ using System.Linq;
 
 namespace UnityEngine {
 	public class Object {
-		public string name;
+		string objectName;
 		internal bool destroyed;
+
+		/// <summary>A component's name is its GameObject's.</summary>
+		public string name {
+			get { return this is Component c ? c.gameObject.name : objectName; }
+			set {
+				if (this is Component c) c.gameObject.name = value;
+				else objectName = value;
+			}
+		}
 
 		public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
 		public static bool operator ==(Object a, Object b) {
