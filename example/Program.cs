@@ -114,6 +114,8 @@ namespace Example {
 				if (t.localEulerAngles.z != 0) parts.Add("angle " + F(t.localEulerAngles.z));
 				BaseFillBar bar = g.GetComponent<BaseFillBar>();
 				if (bar != null) parts.Add("percent " + F(bar.percent));
+				Camera cam = g.GetComponent<Camera>();
+				if (cam != null) parts.Add("size " + F(cam.orthographicSize));
 				Animator animator = g.GetComponent<Animator>();
 				if (animator != null) parts.Add("AnimState " + animator.GetInteger("AnimState"));
 				Console.WriteLine(string.Join("  ", parts));
