@@ -104,6 +104,8 @@ namespace Example {
 				if (text != null) parts.Add("text " + text.text);
 				TextMesh mesh = g.GetComponent<TextMesh>();
 				if (mesh != null) parts.Add("text " + mesh.text);
+				Image image = g.GetComponent<Image>();
+				if (image != null && image.sprite != null) parts.Add("sprite " + image.sprite.name);
 				Slider slider = g.GetComponent<Slider>();
 				if (slider != null) parts.Add("value " + F(slider.value));
 				SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();

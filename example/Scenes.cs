@@ -292,7 +292,9 @@ namespace Example {
 			GameObject looped = Particles(Make("AutoStopLooped", 3, 1));
 			looped.GetComponent<ParticleSystem>().loop = true;
 			looped.AddComponent<CFX_AutoStopLoopedEffect>();
-			looped.AddComponent<CFX_Demo_Translate>().speed = 1;
+			CFX_Demo_Translate translate = looped.AddComponent<CFX_Demo_Translate>();
+			translate.speed = 1;
+			translate.axis = new Vector3(1, 0, 0);
 			GameObject parent = Make("WhenNoChildren", 5, 1);
 			parent.AddComponent<CFX_AutodestructWhenNoChildren>();
 			Particles(Make("Child", 5, 1, parent.transform)).AddComponent<CFX_AutoDestructShuriken>();

@@ -227,8 +227,7 @@ namespace Base {
 			if (onEffect) {
 				RestoreOriginal();
 				onEffect = false;
-				// The end callback is cleared, so stopping an effect by hand never calls it.
-				endFunc = null;
+				// The effect no longer updates, so stopping it by hand never calls the end callback.
 			}
 		}
 	}

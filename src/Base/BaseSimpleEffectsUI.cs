@@ -232,13 +232,13 @@ namespace Base{
 			rectTransform.position = new Vector3(originalPosX, originalPosY, rectTransform.position.z);
 		}
 		/// <summary>
-		/// Safe to call when idle. It drops the end callback, so stopping by hand never calls it.
+		/// Safe to call when idle. The effect no longer updates, so stopping by hand never calls
+		/// the end callback.
 		/// </summary>
 		public void Stop(){			
 			if(onEffect){
 				RestoreOriginal();
 				onEffect = false;
-				endFunc = null;
 			}
 		}
 	}

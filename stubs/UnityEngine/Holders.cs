@@ -54,13 +54,13 @@ namespace UnityEngine {
 		public bool loop;
 		public bool enableEmission = true;
 		bool playing;
-		float started;
+		float since;
 
 		void Awake() { Play(false); }
 
 		public bool IsAlive(bool withChildren = true) {
 			foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) {
-				if (p.playing && (p.loop || Time.time - p.started < p.duration)) return true;
+				if (p.playing && (p.loop || Time.time - p.since < p.duration)) return true;
 			}
 			return false;
 		}
@@ -68,7 +68,7 @@ namespace UnityEngine {
 		public void Play(bool withChildren = true) {
 			foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }) {
 				p.playing = true;
-				p.started = Time.time;
+				p.since = Time.time;
 			}
 		}
 
