@@ -24,7 +24,11 @@ namespace Example {
 			string line;
 			while ((line = Console.ReadLine()) != null) {
 				string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				if (words.Length > 0 && !Run(words)) Console.WriteLine("unknown command: " + line);
+				try {
+					if (words.Length > 0 && !Run(words)) Console.WriteLine("unknown command: " + line);
+				} catch (Exception e) {
+					Console.WriteLine("error in " + line + ": " + e.Message);
+				}
 			}
 		}
 
