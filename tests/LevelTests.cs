@@ -33,6 +33,18 @@ namespace Tests {
 
 		static LevelLogic Logic { get { return LevelLogic.instance; } }
 
+		/// <summary>Holds the cast button, brings an enemy and a friend on just before the release, then casts.</summary>
+		static (Unit enemy, Unit friend) CastOn(float seconds, GameObject enemyPrefab) {
+			Press("CastButton1", true);
+			Play.Wait(seconds);
+			Unit enemy = Spawn(enemyPrefab, Castle(2), 9);
+			Unit friend = Spawn(Logic.unitSword, Castle(1), 3);
+			Play.Frame();
+			Press("CastButton1", false);
+			Play.Frame();
+			return (enemy, friend);
+		}
+
 		static IEnumerable<Projectile> ShotsOf(Target shooter) { return Play.All<Projectile>().Where(p => p.parentTarget == shooter); }
 
 		[Fact]
@@ -81,13 +93,7 @@ namespace Tests {
 		[Fact]
 		public void HoldingTheCastButtonCastsOnTheUnits() {
 			Level();
-			Press("CastButton1", true);
-			Play.Wait(3);
-			Unit enemy = Spawn(Logic.unitSword, Castle(2), 9);
-			Unit friend = Spawn(Logic.unitSword, Castle(1), 3);
-			Play.Frame();
-			Press("CastButton1", false);
-			Play.Frame();
+			(Unit enemy, Unit friend) = CastOn(3, Logic.unitSword);
 			Assert.InRange(enemy.stun, 2.9f, 3);
 			Assert.Equal(0, friend.stun);
 			Assert.Equal("Stun(Clone)", enemy.transform.children().Single());
@@ -97,13 +103,7 @@ namespace Tests {
 		public void StormTakesAShareOfHealthAndBoostAndStunScaleTheTimeStep() {
 			Level();
 			Castle(1).tower1.health = Castle(1).tower2.health = 40;
-			Press("CastButton1", true);
-			Play.Wait(6);
-			Unit enemy = Spawn(Logic.unitMace, Castle(2), 9);
-			Unit friend = Spawn(Logic.unitSword, Castle(1), 3);
-			Play.Frame();
-			Press("CastButton1", false);
-			Play.Frame();
+			(Unit enemy, Unit friend) = CastOn(6, Logic.unitMace);
 			Assert.Equal(10.5f, enemy.health, 3);
 			Assert.Equal(5, friend.health);
 

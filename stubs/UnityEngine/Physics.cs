@@ -4,15 +4,12 @@ using System.Linq;
 namespace UnityEngine {
 	public class Collider2D : Behaviour {
 		public Vector2 offset;
-		internal Vector2 Extent(Vector2 size) {
-			Vector3 s = transform.localScale;
-			return new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y));
-		}
 		internal virtual Vector2 Size { get { return Vector2.zero; } }
 		public Bounds bounds {
 			get {
 				Vector3 p = transform.position, s = transform.localScale;
-				return new Bounds(new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, p.z), Extent(Size));
+				return new Bounds(new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, p.z),
+					new Vector2(Mathf.Abs(Size.x * s.x), Mathf.Abs(Size.y * s.y)));
 			}
 		}
 	}
@@ -76,9 +73,12 @@ namespace UnityEngine {
 		}
 
 		internal static Collider2D Overlap(Bounds box, int layerMask, Collider2D except) {
-			return Colliders(layerMask).FirstOrDefault(c => c != except
-				&& Mathf.Min(box.max.x, c.bounds.max.x) - Mathf.Max(box.min.x, c.bounds.min.x) > Touch
-				&& Mathf.Min(box.max.y, c.bounds.max.y) - Mathf.Max(box.min.y, c.bounds.min.y) > Touch);
+			return Colliders(layerMask).FirstOrDefault(c => {
+				if (c == except) return false;
+				Bounds b = c.bounds;
+				return Mathf.Min(box.max.x, b.max.x) - Mathf.Max(box.min.x, b.min.x) > Touch
+					&& Mathf.Min(box.max.y, b.max.y) - Mathf.Max(box.min.y, b.min.y) > Touch;
+			});
 		}
 	}
 
@@ -92,20 +92,21 @@ namespace UnityEngine {
 			foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) {
 				if (body.isKinematic) continue;
 				body.velocity.y -= 9.81f * body.gravityScale * deltaTime;
-				if (body.Blocked(new Vector2(body.velocity.x * deltaTime, 0))) body.velocity.x = 0;
-				if (body.Blocked(new Vector2(0, body.velocity.y * deltaTime))) body.velocity.y = 0;
+				if (!body.Moved(new Vector2(body.velocity.x * deltaTime, 0))) body.velocity.x = 0;
+				if (!body.Moved(new Vector2(0, body.velocity.y * deltaTime))) body.velocity.y = 0;
 			}
 		}
 
-		bool Blocked(Vector2 move) {
+		/// <summary>Moves the body unless its collider would then overlap another; false when it stays.</summary>
+		bool Moved(Vector2 move) {
 			Collider2D own = GetComponent<Collider2D>();
 			if (!(own is null) && own.enabled) {
 				Bounds b = own.bounds;
 				b.center += (Vector3)move;
-				if (Physics2D.Overlap(b, -1, own) != null) return true;
+				if (Physics2D.Overlap(b, -1, own) != null) return false;
 			}
 			transform.position += (Vector3)move;
-			return false;
+			return true;
 		}
 	}
 }
