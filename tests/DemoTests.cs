@@ -39,6 +39,9 @@ namespace Tests {
 			Play.Wait(3);
 			Assert.InRange(Cam.transform.position.x, 3, 3.1f);
 			Assert.InRange(Cam.orthographicSize, 3, 3.1f);
+			View.followY = false;
+			Play.Wait(3);
+			Assert.InRange(Cam.orthographicSize, 1.68f, 1.8f);
 		}
 
 		[Fact]

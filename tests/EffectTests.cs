@@ -121,6 +121,10 @@ namespace Tests {
 			BaseSimpleEffects.StartEffect(g, BaseSimpleEffects.EffectType.spin, 2, 0.5f, () => ended = true);
 			Play.Wait(1.1f);
 			Assert.True(ended);
+			bool uiEnded = false;
+			BaseSimpleEffectsUI.StartEffect(ui, BaseSimpleEffectsUI.EffectUIType.spin, 1, 0.5f, () => uiEnded = true);
+			Play.Wait(0.6f);
+			Assert.True(uiEnded);
 		}
 
 		[Fact]
@@ -144,6 +148,35 @@ namespace Tests {
 				Assert.Equal(1, Find("GrowIn").transform.localScale.x);
 				Assert.Equal(Find("UpIn").transform.position.y, Find("DownIn").transform.position.y);
 			}
+		}
+
+		[Fact]
+		public void TransitionHelpersStartUnlessRunningAndAPanelComesBackToItsPlace() {
+			Engine.Reset();
+			new GameObject("cam").AddComponent<Camera>();
+			GameObject g = new GameObject("g", typeof(SpriteRenderer));
+			BaseTransition.StartTransitionIn(g, BaseTransition.TransitionInType.fade, 0, 1);
+			Play.Wait(0.25f);
+			BaseTransition.StartTransitionOut(g, BaseTransition.TransitionOutType.fade, 0, 1, false);
+			Play.Wait(0.5f);
+			BaseTransition.StartTransitionOut(g, BaseTransition.TransitionOutType.fade, 0, 0.1f, true);
+			Play.Wait(0.6f);
+			Assert.True(g != null);
+			Assert.Equal(0, g.GetColorA(), 2);
+
+			GameObject panel = new GameObject("panel", typeof(RectTransform));
+			panel.transform.position = new Vector3(100, 200);
+			BaseTransitionUI.StartTransitionOut(panel, BaseTransitionUI.TransitionUIOutType.right, 0, 0.5f, false);
+			Play.Wait(0.6f);
+			Assert.False(panel.activeSelf);
+			BaseTransitionUI.StartTransitionIn(panel, BaseTransitionUI.TransitionUIInType.fade, 0, 0.5f);
+			Play.Wait(0.6f);
+			Assert.Equal(new Vector3(100, 200), panel.transform.position);
+			BaseTransitionUI.StartTransitionOut(panel, BaseTransitionUI.TransitionUIOutType.shrink, 0, 0.5f, false);
+			Play.Wait(0.25f);
+			BaseTransitionUI.StartTransitionIn(panel, BaseTransitionUI.TransitionUIInType.fade, 0, 0.5f);
+			Play.Wait(0.6f);
+			Assert.Equal(1, panel.transform.localScale.x);
 		}
 
 		[Fact]
@@ -193,6 +226,25 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void ANewTravelReplacesATargetTravelAndOneStartedByAnEndIsKept() {
+			Engine.Reset();
+			GameObject target = new GameObject("target"), traveller = new GameObject("traveller");
+			target.transform.position = new Vector3(10, 0);
+			BaseTravel.ToTargetWithSpeed(traveller, target, 1);
+			Play.Wait(0.5f);
+			BaseTravel.WithSpeed(traveller, Vector2.up, 2);
+			Play.Wait(1);
+			Assert.Equal(0.5f, traveller.transform.position.x, 2);
+			Assert.Equal(2, traveller.transform.position.y, 1);
+
+			bool ended = false;
+			BaseTravel.ToPositionInTime(traveller, Vector2.zero, 0.5f, () => BaseTravel.ToPositionInTime(traveller, Vector2.one, 0.5f, () => ended = true));
+			Play.Wait(1.1f);
+			Assert.True(ended);
+			Assert.Equal(1, traveller.transform.position.x, 1);
+		}
+
+		[Fact]
 		public void SoundManagerPlaysSoundsAndMusicUnderTheVolumes() {
 			Engine.Reset();
 			SoundManager sound = SoundManager.instance;
@@ -207,8 +259,9 @@ namespace Tests {
 			Assert.True(music.isPlaying && music.loop);
 			Assert.Same(clip, music.clip);
 			sound.StopMusic();
-			sound.PlayMusic(clip);
 			Assert.False(music.isPlaying);
+			sound.PlayMusic(clip);
+			Assert.True(music.isPlaying);
 			sound.masterVolume = 0.5f;
 			sound.musicVolume = 0.3f;
 			Play.Frame();

@@ -54,6 +54,7 @@ namespace Tests {
 				HashSet<int> seen = new HashSet<int>();
 				for (int i = 0; i < 4; i++) Assert.True(seen.Add(randomer.GetRandomDivision()));
 			}
+			for (int i = 0; i < 8; i++) Assert.InRange(randomer.GetOrderedDivision(), 0, 3);
 		}
 
 		[Fact]
@@ -73,6 +74,15 @@ namespace Tests {
 			SoundManager found = placed.AddComponent<SoundManager>();
 			placed.SetActive(true);
 			Assert.Same(found, SoundManager.instance);
+			Engine.Reset();
+			GameObject scene = new GameObject("scene");
+			scene.SetActive(false);
+			scene.AddComponent<BaseGameLogic>();
+			SoundManager readFirst = scene.AddComponent<SoundManager>();
+			scene.SetActive(true);
+			Play.Frame();
+			Assert.True(scene != null);
+			Assert.Same(readFirst, SoundManager.instance);
 		}
 	}
 }

@@ -178,8 +178,9 @@ namespace Base {
 					minPos.y -= camPadding;
 					maxPos.x += camPadding;
 					maxPos.y += camPadding;
-					float tSizeX = camSize;
-					float tSizeY = camSize;
+					// An axis that is not followed asks for no size, so the followed one sets it alone.
+					float tSizeX = 0;
+					float tSizeY = 0;
 					if (followX) {
 						float tx = maxPos.x - minPos.x;
 						// Width divided by aspect gives the height needed, halved to an

@@ -78,9 +78,8 @@ namespace Base {
 		}
 		
 		public int GetOrderedDivision() {
-			// Cycles through 0..divs inclusive, so it returns divs itself once per cycle, one past
-			// the last random index.
-			if (currentCount == divs) {
+			// Cycles through 0..divs-1, the same indexes as the random divisions.
+			if (currentCount == divs - 1) {
 				currentCount = 0;
 			}
 			else {

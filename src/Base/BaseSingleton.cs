@@ -23,7 +23,7 @@ namespace Base {
 		}
 		
 		protected virtual void Awake () {
-			if (_instance == null) {
+			if (_instance == null || _instance == this) {
 				_instance = this as T;
 				// The kept instance lives through scene loads.
 				DontDestroyOnLoad(gameObject);

@@ -51,6 +51,8 @@ namespace Base {
 		}
 		public virtual void StopMusic () {
 			musicAudioSource.Stop();
+			// The clip is let go, so asking for it again plays it.
+			musicAudioSource.clip = null;
 		}
 	}
 }

@@ -61,12 +61,12 @@ namespace Base{
 			if(o == null){
 				o = g.AddComponent<BaseTransition>();
 			}
-			// The settings are left unchanged while an entrance is running. Neither helper starts
-			// the transition itself.
+			// A running transition keeps its own settings; otherwise each helper starts its own.
 			if(!o.onTransitionIn){	
 				o.transitionInTime = time;
 				o.transitionInType = type;		
 				o.transitionInWait = wait;
+				o.StartTransitionIn();
 			}			
 			return o;
 		}
@@ -75,11 +75,12 @@ namespace Base{
 			if(o == null){
 				o = g.AddComponent<BaseTransition>();
 			}
-			if(!o.onTransitionIn){	
+			if(!o.onTransitionOut){	
 				o.transitionOutTime = time;
 				o.transitionOutType = type;		
 				o.transitionOutWait = wait;
 				o.transitionOutDestroy = destroy;
+				o.StartTransitionOut();
 			}			
 			return o;
 		}

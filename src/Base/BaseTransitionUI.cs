@@ -121,6 +121,10 @@ namespace Base{
 				this.gameObject.SetActive(true);
 				//non interactable
 				canvasGroup.interactable = false;
+				//an interrupted transition out puts the layout back first, so it is saved as original
+				if(onTransitionOut){
+					RestoreOriginal();
+				}
 
 				//current status
 				onTransitionIn = true;
@@ -311,11 +315,12 @@ namespace Base{
 		void UpdateTransitionOut(){
 			time-=Time.deltaTime;
 			// Deactivating stops Update, so the flag is cleared here to let a later transition out
-			// start. No restore is done, so the panel keeps its end position, scale and alpha.
+			// start. The hidden panel gets its layout back, so a later transition in ends there.
 			if(time<=0){
 				//end sliding out
 				//deactivate 
 				this.gameObject.SetActive(false);
+				RestoreOriginal();
 
 				//non interactable
 				canvasGroup.interactable = false;

@@ -92,6 +92,7 @@ namespace Base{
 		//move to position with a speed
 		public void ToPositionWithSpeed(Vector2 pos,float speed,BaseQuick.SimpleDelegate endFunction=null){
 			onTheMove = true;
+			this.target = null;
 			//calculate distance between origin and target
 			Vector2 dis = new Vector2(pos.x-base.transform.position.x,pos.y-base.transform.position.y);
 			//calculate total seconds given distance and speed
@@ -120,6 +121,7 @@ namespace Base{
 		//move to position in a time
 		public void ToPositionInTime(Vector2 pos,float time,BaseQuick.SimpleDelegate endFunction=null){
 			onTheMove = true;
+			this.target = null;
 			//calculate distance between origin and target
 			Vector2 dis = new Vector2(pos.x-base.transform.position.x,pos.y-base.transform.position.y);
 			//calculate speed given distance and time
@@ -147,6 +149,7 @@ namespace Base{
 		//move to direction by speed with a time limit
 		public void WithSpeedInTime(Vector2 dir,float speed,float time,BaseQuick.SimpleDelegate endFunction=null){
 			onTheMove = true;
+			this.target = null;
 			//init vars
 			this.speedX = speed*dir.normalized.x;
 			this.speedY = speed*dir.normalized.y;
@@ -169,6 +172,7 @@ namespace Base{
 		//move to direction by speed
 		public void WithSpeed(Vector2 dir,float speed,BaseQuick.SimpleDelegate endFunction=null){
 			onTheMove = true;
+			this.target = null;
 			//init vars
 			this.speedX = speed*dir.normalized.x;
 			this.speedY = speed*dir.normalized.y;
@@ -227,17 +231,18 @@ namespace Base{
 		private void EndTravel(){
 			//end travel
 			onTheMove = false;
-			//send end function if it has
-			if(endFunc!=null){
-				// The callback runs before the fields below are cleared.
-				endFunc();
-			}
+			BaseQuick.SimpleDelegate end = endFunc;
 			//reset travel data in case it is used again 
 			target = null;
 			endFunc = null;
 			totalTime = 0;
 			currentTime = 0;
 			speed = 0;
+			//send end function if it has
+			if(end!=null){
+				// The callback runs after the fields are cleared, so a travel it starts is kept.
+				end();
+			}
 		}
 	}
 }
