@@ -153,6 +153,17 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void AHealerWithNoOneToHealKeepsBehindTheFrontAndWaitsAlone() {
+			Level();
+			Unit healer = Spawn(Logic.unitHeal, Castle(1), 3);
+			Play.Wait(2);
+			Assert.Equal(3, healer.transform.position.x, 2);
+			Spawn(Logic.unitSword, Castle(1), 3.1f);
+			Play.Wait(0.5f);
+			Assert.True(healer.transform.position.x < 3);
+		}
+
+		[Fact]
 		public void CastleBombsAndTowersAreRebuiltRegenerateShootAndFall() {
 			Level();
 			Unit enemy = Spawn(Logic.unitMace, Castle(2), 2.2f);

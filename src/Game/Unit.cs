@@ -109,9 +109,8 @@ namespace Game
 				attacksAir = LevelConfig.dragon_attacksAir;
 				attacksGround = LevelConfig.dragon_attacksGround;
 			}
-			// Because of operator order, this adds a random 0 to 20% of the distance and then
-			// subtracts a flat 0.1. It does not give a symmetric ±10%.
-			attackDistance += attackDistance * Random.value * 0.2f - 0.1f;
+			// Spreads the distance by a random ±10%.
+			attackDistance += attackDistance * (Random.value * 0.2f - 0.1f);
 			if(castle != null)
 			{
 				goRight = castle.playerNum == 1;
@@ -170,15 +169,15 @@ namespace Game
 						else
 						{
 							animator.SetInteger("AnimState", 1);
-							// A healer with no one to heal keeps between 0.2 and 1.3 units of
-							// distance from a unit ahead: it walks forward when farther, waits
-							// when within 0.2, and backs off otherwise.
+							// A healer with no one to heal keeps 0.2 to 1.3 units behind the
+							// front friendly unit: it walks forward when farther, backs off when
+							// nearer, and waits there or when no unit is ahead.
 							if(IsUnitAhead(1.3f))
 							{
 								spriteRenderer.flipX = !goRight;
 								ChangePosX((goRight ? 1 : -1) * BuffedDeltaTime() * moveSpeed, true);
 							}
-							else if(IsUnitAhead(0.2f))
+							else if(IsUnitAhead(0.2f) || !IsUnitAhead(0))
 							{
 								spriteRenderer.flipX = goRight;
 								animator.SetInteger("AnimState", 0);
