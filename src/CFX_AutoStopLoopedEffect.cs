@@ -28,11 +28,10 @@ public class CFX_AutoStopLoopedEffect : MonoBehaviour
 			if(d <= 0)
 			{
 				GetComponent<ParticleSystem>().Stop(true);
-				GameObject p = gameObject;
-				CFX_Demo_Translate rot = p.GetComponent<CFX_Demo_Translate>();
-				if(rot != null)
+				CFX_Demo_Translate translate = GetComponent<CFX_Demo_Translate>();
+				if(translate != null)
 				{
-					rot.enabled = false;
+					translate.enabled = false;
 				}
 			}
 		}
